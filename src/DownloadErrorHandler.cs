@@ -1,0 +1,4 @@
+namespace QuaviLor.Html.Core
+{
+	public delegate void DownloadErrorHandler(object sender, string objectUrl);
+}

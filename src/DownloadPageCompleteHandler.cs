@@ -1,0 +1,4 @@
+namespace QuaviLor.Html.Core
+{
+	public delegate void DownloadPageCompleteHandler(object sender, string url);
+}

@@ -1,0 +1,4 @@
+namespace QuaviLor.Html.Core
+{
+	public delegate void NavigateCompleteHandler(object sender, string url);
+}
