@@ -1,0 +1,40 @@
+using Xunit;
+
+namespace QuaviLor.Html.Core.Tests
+{
+	public class HtmlElementTests
+	{
+		private static HtmlElement Tag(string html, bool allowScript)
+		{
+			HtmlElement e = new HtmlElement();
+			e.AllowScript = allowScript;
+			e.Create(html);
+			return e;
+		}	// Tag
+
+		[Fact]
+		public void AttributesAreFoundReadAndSet()
+		{
+			HtmlElement e = Tag("<img SRC=\"a.gif\" alt=\"A Cat\">", false);
+
+			Assert.True(e.ContainsAttribute("src"));
+			Assert.True(e.ContainsAttribute("ALT", "a cat"));
+			Assert.False(e.ContainsAttribute("alt", "a dog"));
+			Assert.False(e.ContainsAttribute("width"));
+			Assert.Equal("a.gif", e.GetAttribute("Src"));
+			Assert.Equal("", e.GetAttribute("width"));
+
+			e.SetAttribute("src", "b.gif");
+			Assert.Equal("b.gif", e.GetAttribute("src"));
+		}	// AttributesAreFoundReadAndSet
+
+		[Fact]
+		public void ToStringDropsScriptAttributesUnlessAllowScript()
+		{
+			string html = "<a href=\"javascript:steal()\" onclick=\"steal()\" title=\"x\">";
+
+			Assert.Equal("<a title=\"x\">", Tag(html, false).ToString());
+			Assert.Equal(html, Tag(html, true).ToString());
+		}	// ToStringDropsScriptAttributesUnlessAllowScript
+	}	// class HtmlElementTests
+}
