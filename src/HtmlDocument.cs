@@ -330,6 +330,7 @@ namespace QuaviLor.Html.Core
 			VarElement.Create(strTxt);
 			VarElement.ElementType = HtmlElementType.Text;
 			this._elements.Add(VarElement);
+			this._text = strTxt;
 
 			// now we have a bare string containing the tags and the strings in between. remove one at a time
 			while (x!=-1)
@@ -349,6 +350,7 @@ namespace QuaviLor.Html.Core
 					e2.Create(strTxt2);
 					e2.ElementType = HtmlElementType.Text;
 					this._elements.Add(e2);
+					this._text += " " + strTxt2;
 				}	// if (y == -1)
 
 				else
@@ -394,7 +396,8 @@ namespace QuaviLor.Html.Core
 					int ii = this._content.IndexOf("<", y2+1);
 					if (ii == -1) strTxt2 = _content.Substring(y2+1);
 					else strTxt2 = _content.Substring(y2+1, ii-y2-1);
-					this._text += " ";
+					e.TextFollowing = strTxt2;
+					if (bSkipScript == false | _allowScript==y) this._text += " " + strTxt2;
 					if (strTxt2.Replace(" ", "").Replace("  ", "").Replace(Environment.NewLine.ToString(), "") != "")
 					{
 						// create an element with just dangling text and add to the elements list

@@ -153,6 +153,37 @@ namespace QuaviLor.Html.Core.Tests
 		}	// AnchorsGiveEachHref
 
 		[Fact]
+		public void AnchorsGiveEachText()
+		{
+			HtmlAnchor[] anchors = Parse("<a href=\"beans.html\">Beans</a> and <a href=\"peas.html\">Peas</a>").Anchors;
+
+			Assert.Equal("Beans", anchors[0].Text);
+			Assert.Equal("Peas", anchors[1].Text);
+		}	// AnchorsGiveEachText
+
+		[Fact]
+		public void TitleIsTheTextAfterTheTitleTag()
+		{
+			Assert.Equal("Garden Notes", Parse("<html><head><title>Garden Notes</title></head>").Title);
+		}	// TitleIsTheTextAfterTheTitleTag
+
+		[Fact]
+		public void TextHoldsTheWordsWithoutTagsOrScriptAndIsReplacedByCreate()
+		{
+			HtmlDocument doc = Parse("Notes: <title>Garden</title><p>Tomatoes need sun</p><script>steal();</script>");
+
+			Assert.Contains("Notes:", doc.Text);
+			Assert.Contains("Garden", doc.Text);
+			Assert.Contains("Tomatoes need sun", doc.Text);
+			Assert.DoesNotContain("title", doc.Text);
+			Assert.DoesNotContain("steal", doc.Text);
+
+			doc.Create("<p>Beans</p>");
+			Assert.DoesNotContain("Tomatoes", doc.Text);
+			Assert.Contains("Beans", doc.Text);
+		}	// TextHoldsTheWordsWithoutTagsOrScriptAndIsReplacedByCreate
+
+		[Fact]
 		public void ScriptCodeIsKeptOnlyWithAllowScript()
 		{
 			string html = "<p>a</p><script type=\"text/javascript\">steal();</script>";
