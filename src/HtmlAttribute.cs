@@ -64,7 +64,7 @@ namespace QuaviLor.Html.Core
 			int x = content.IndexOf("=");
 			if (x == -1 | x == content.Length-1) return;
 			_name = content.Substring(0, x).Replace(" ", "").Replace("  ", "");
-			_value = content.Substring(x+1).Replace("\"", "");
+			_value = content.Substring(x+1).Trim('\'').Replace("\"", "");
 		}	// public void Create(string content)
 
 		/// <summary>

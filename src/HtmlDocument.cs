@@ -481,11 +481,11 @@ namespace QuaviLor.Html.Core
 
 				// its a script element, remove the <script>, </script> elements and skip any javascript
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "script")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a style element, remove the <style>, </style> elements and skip anything in style tag
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "style")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// don't add the opening div element
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "div")
@@ -526,27 +526,27 @@ namespace QuaviLor.Html.Core
 			{	
 				// its a script element, remove the <script>, </script> elements and skip any javascript
 				if (((HtmlElement)this._elements[ii]).Name.ToLower() == "script")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing script element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/script")
-					ii++;
+					continue;
 
 				// its an object element, remove the <object>, </object> elements and skip its content
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "object")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing object element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/object")
-					ii++;
+					continue;
 
 				// its an applet element, remove the <applet>, </applet> elements and skip its content
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "applet")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing applet element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/applet")
-					ii++;
+					continue;
 
 				// anything else? lets add it
 				else
@@ -568,35 +568,35 @@ namespace QuaviLor.Html.Core
 			{	
 				// its a script element, remove the <script>, </script> elements and skip any javascript
 				if (((HtmlElement)this._elements[ii]).Name.ToLower() == "script")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a style element, remove the <style>, </style> elements and skip any style
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "style")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing script element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/script")
-					ii++;
+					continue;
 
 				// its a closing style element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/style")
-					ii++;
+					continue;
 
 				// its an object element, remove the <object>, </object> elements and skip its content
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "object")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing object element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/object")
-					ii++;
+					continue;
 
 				// its an applet element, remove the <applet>, </applet> elements and skip its content
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "applet")
-					ii+=2;
+					ii = EndOfBlock(ii);
 
 				// its a closing applet element, skip it
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/applet")
-					ii++;
+					continue;
 
 				// anything else? lets add it
 				else
@@ -607,6 +607,17 @@ namespace QuaviLor.Html.Core
 
 			return strhtml;
 		}	// public string ToStringStripScriptStyleAndObjects()
+
+		/// <summary>
+		/// Returns the index of the element that closes the block opened at the specified index, e.g. the "/script" of a "script", or the last index if the block is never closed.
+		/// </summary>
+		private int EndOfBlock(int ii)
+		{
+			string strClose = "/" + ((HtmlElement)this._elements[ii]).Name.ToLower();
+			while (ii < _elements.Count-1 && ((HtmlElement)this._elements[ii]).Name.ToLower() != strClose)
+				ii++;
+			return ii;
+		}	// private int EndOfBlock(int ii)
 
 		/// <summary>
 		/// Generates the string directly from the document, including all tags and attributes, including newlines.

@@ -264,9 +264,9 @@ namespace QuaviLor.Html.Core
 		/// <returns>e.g. <![CDATA[<title title="asp.net">]]> or asp.net</returns>
 		public override string ToString()
 		{
-			// its a comment, wrap it back in its brackets
+			// its a comment, return it as it came in, brackets and all
 			if (_elementType == HtmlElementType.Comment)
-				return "<" + _content + ">";
+				return _content;
 			// its just text, return it back
 			else if (_elementType == HtmlElementType.Text) if (!_ignoreNewlines)
 				return _content.Replace(Environment.NewLine, "<br>");

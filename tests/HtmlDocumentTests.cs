@@ -197,6 +197,24 @@ namespace QuaviLor.Html.Core.Tests
 		}	// ScriptCodeIsKeptOnlyWithAllowScript
 
 		[Fact]
+		public void CommentComesBackAsItCameIn()
+		{
+			Assert.Equal("<p>a</p><!-- note --><p>b</p>", Parse("<p>a</p><!-- note --><p>b</p>").ToString(SecurityLevel.StripNothing));
+		}	// CommentComesBackAsItCameIn
+
+		[Fact]
+		public void StrippedBlocksGoWholeAndTheElementsAfterThemStay()
+		{
+			HtmlDocument script = Parse("<p>One</p><script src=\"x.js\"></script><p>Two</p>");
+			HtmlDocument emptyObject = Parse("<object data=\"clip.swf\"></object><div>Last</div>");
+
+			Assert.Equal("<p>One</p><p>Two</p>", script.ToString(SecurityLevel.StripScriptAndObjects));
+			Assert.Equal("<br><br>One<br><br>Two", script.ToString(SecurityLevel.StripAllHtml));
+			Assert.Equal("<div>Last</div>", emptyObject.ToString(SecurityLevel.StripScriptAndObjects));
+			Assert.Equal("<div>Last</div>", emptyObject.ToString(SecurityLevel.StripScriptStyleAndObjects));
+		}	// StrippedBlocksGoWholeAndTheElementsAfterThemStay
+
+		[Fact]
 		public void ClearEmptiesTheDocument()
 		{
 			HtmlDocument doc = Parse("<p class=\"a\">text</p>");

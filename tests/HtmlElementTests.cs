@@ -36,5 +36,12 @@ namespace QuaviLor.Html.Core.Tests
 			Assert.Equal("<a title=\"x\">", Tag(html, false).ToString());
 			Assert.Equal(html, Tag(html, true).ToString());
 		}	// ToStringDropsScriptAttributesUnlessAllowScript
+
+		[Fact]
+		public void SingleQuotedValuesLoseTheirQuotesAndApostrophesInsideStay()
+		{
+			Assert.Equal("peas.html", new HtmlAnchor(Tag("<a href='peas.html'>", false)).Href);
+			Assert.Equal("<a title=\"Bob's page\">", Tag("<a href='javascript:steal()' title=\"Bob's page\">", false).ToString());
+		}	// SingleQuotedValuesLoseTheirQuotesAndApostrophesInsideStay
 	}	// class HtmlElementTests
 }
