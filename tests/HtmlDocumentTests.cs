@@ -143,23 +143,16 @@ namespace QuaviLor.Html.Core.Tests
 		}	// RssLinksAreAlternateRssLinksOnly
 
 		[Fact]
-		public void AnchorsGiveEachHref()
+		public void AnchorsGiveEachHrefAndText()
 		{
 			HtmlAnchor[] anchors = Parse("<a href=\"beans.html\">Beans</a> and <a name=\"top\" href=\"#top\">Top</a>").Anchors;
 
 			Assert.Equal(2, anchors.Length);
 			Assert.Equal("beans.html", anchors[0].Href);
 			Assert.Equal("#top", anchors[1].Href);
-		}	// AnchorsGiveEachHref
-
-		[Fact]
-		public void AnchorsGiveEachText()
-		{
-			HtmlAnchor[] anchors = Parse("<a href=\"beans.html\">Beans</a> and <a href=\"peas.html\">Peas</a>").Anchors;
-
 			Assert.Equal("Beans", anchors[0].Text);
-			Assert.Equal("Peas", anchors[1].Text);
-		}	// AnchorsGiveEachText
+			Assert.Equal("Top", anchors[1].Text);
+		}	// AnchorsGiveEachHrefAndText
 
 		[Fact]
 		public void TitleIsTheTextAfterTheTitleTag()
