@@ -62,9 +62,9 @@ namespace QuaviLor.Html.Core
 		{
 			_content = content;
 			int x = content.IndexOf("=");
-			if (x == -1 | x == content.Length-1) return;
+			if (x == -1) x = content.Length;
 			_name = content.Substring(0, x).Replace(" ", "").Replace("  ", "");
-			_value = content.Substring(x+1).Trim('\'').Replace("\"", "");
+			if (x < content.Length) _value = content.Substring(x+1).Trim('\'').Replace("\"", "");
 		}	// public void Create(string content)
 
 		/// <summary>

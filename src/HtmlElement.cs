@@ -113,7 +113,7 @@ namespace QuaviLor.Html.Core
 				}	// if (content.Length >= 2)
 
 				_content = KillSpaces(content);
-				string p1 = content.Replace("<","").Replace(">","");
+				string p1 = content.Replace("<","").Replace(">","").Replace('\r', ' ').Replace('\n', ' ').Replace('\t', ' ');
 
 				// now we need to find the elements attributes, by finding the name="value" couples
 				int ii = p1.IndexOf(' ');
@@ -148,11 +148,17 @@ namespace QuaviLor.Html.Core
 						int pe = strAttributes.IndexOf('\'', ii);
 						int pf = strAttributes.IndexOf('\'', pe+1);
 
+						// an unquoted value ends at the next space
+						int pg = strAttributes.IndexOf(' ', ii);
+						if (pg == -1) pg = strAttributes.Length;
+
 						string strAttribute;
 						try
 						{
 							// pull out the attribute
-							if (pc==-1)
+							if (strAttributes.Substring(ii+1).TrimStart().IndexOfAny(new char[] {'\"', '\''}) != 0)
+								strAttribute = strAttributes.Substring(xb, pg-xb);
+							else if (pc==-1)
 								strAttribute = strAttributes.Substring(xb, pf-xb+1);
 							else
 							{
@@ -164,10 +170,10 @@ namespace QuaviLor.Html.Core
 							}	// else
 						}	// try
 
-						// catch because some attributes dont have quotes
+						// catch because a quote is never closed
 						catch (ArgumentOutOfRangeException)
 						{
-							return;
+							break;
 						}	// catch (ArgumentOutOfRangeException)
 
 						// add that attribute to the collection
@@ -183,12 +189,11 @@ namespace QuaviLor.Html.Core
 						else
 							this._attributes.Add(newAttribute);
 
-						ii = strAttributes.IndexOf('=', ii+1);
+						ii = strAttributes.IndexOf('=', Math.Max(ii+1, xb+strAttribute.Length));
 					}	// while ii< -1
-
-					this.EvaluateElement();
-
 				}	// else just a hrefs
+
+				this.EvaluateElement();
 			}	// else if its not text
 		}	// CreateBlock
 
@@ -198,12 +203,12 @@ namespace QuaviLor.Html.Core
 		/// </summary>
 		private void EvaluateElement()
 		{
+			if (this._name.IndexOf("!")==0)
+				this._elementType = HtmlElementType.Comment;
+			else if (HtmlElementsReference.Elements.IndexOf(this._name.ToLower().Trim('/')) == -1)
+				this._elementType = HtmlElementType.Text;
 			if (this._elementType == HtmlElementType.Text)
 				_content = _content.Replace("<", "&lt;").Replace(">", "&gt;");
-			else if (this._name.IndexOf("!--")==0)
-				this._elementType = HtmlElementType.Comment;
-			else if (HtmlElementsReference.Elements.IndexOf(this._name.ToLower()) == -1)
-				this._elementType = HtmlElementType.Text;
 		}	// private void EvaluateElement()
 
 		/// <summary>
@@ -317,7 +322,7 @@ namespace QuaviLor.Html.Core
 		private string KillSpaces(string content)
 		{
 			StringBuilder sb = new StringBuilder(content);
-			sb.Replace("  ", " ");
+			while (sb.ToString().IndexOf("  ") != -1) sb.Replace("  ", " ");
 			sb.Replace("   ", " ");
 			sb.Replace("    ", " ");
 			sb.Replace("     ", " ");

@@ -43,5 +43,27 @@ namespace QuaviLor.Html.Core.Tests
 			Assert.Equal("peas.html", new HtmlAnchor(Tag("<a href='peas.html'>", false)).Href);
 			Assert.Equal("<a title=\"Bob's page\">", Tag("<a href='javascript:steal()' title=\"Bob's page\">", false).ToString());
 		}	// SingleQuotedValuesLoseTheirQuotesAndApostrophesInsideStay
+
+		[Fact]
+		public void UnquotedValuesValuesWithEqualsSignsAndBareNamesAreReadWhole()
+		{
+			HtmlElement unquoted = Tag("<a href=peas.html title=\"Peas\">", false);
+			HtmlAttribute bare = new HtmlAttribute();
+			bare.Create("checked");
+
+			Assert.Equal("peas.html", unquoted.GetAttribute("href"));
+			Assert.Equal("Peas", unquoted.GetAttribute("title"));
+			Assert.Equal("<a href=\"list.php?x=1&y=2\" title=\"List\">", Tag("<a href=\"list.php?x=1&y=2\" title=\"List\">", false).ToString());
+			Assert.Equal("checked=\"\"", bare.ToString());
+		}	// UnquotedValuesValuesWithEqualsSignsAndBareNamesAreReadWhole
+
+		[Fact]
+		public void UnknownTagsBecomeEscapedTextAndKnownTagsStay()
+		{
+			Assert.Equal("&lt;foo onclick=\"steal()\"&gt;", Tag("<foo onclick=\"steal()\">", false).ToString());
+			Assert.Equal("&lt;blink&gt;", Tag("<blink>", false).ToString());
+			Assert.Equal(HtmlElementType.Close, Tag("</P>", false).ElementType);
+			Assert.Equal("img", Tag("<img\n src=\"x.png\">", false).Name);
+		}	// UnknownTagsBecomeEscapedTextAndKnownTagsStay
 	}	// class HtmlElementTests
 }
