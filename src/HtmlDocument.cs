@@ -210,6 +210,9 @@ namespace QuaviLor.Html.Core
 				if (e!=null && e.Length>0)
 					col = e[0].GetAttribute("bgcolor");
 				if (col=="") col = "White";
+				// the usual hexadecimal form, e.g. #ffffff; one that can't be read is taken as a color name
+				if (col.StartsWith("#"))
+					try { return ColorTranslator.FromHtml(col); } catch (Exception) {}
 				return Color.FromName(col);
 			}	// get
 		}	// public Color BackgroundColor
@@ -241,7 +244,7 @@ namespace QuaviLor.Html.Core
 			this._fullUri = Url;
 
 			string strContent = "";
-			WebClient Client = new WebClient();
+			using WebClient Client = new WebClient();
 			byte[] Data;
 			try
 			{
@@ -397,7 +400,7 @@ namespace QuaviLor.Html.Core
 					if (ii == -1) strTxt2 = _content.Substring(y2+1);
 					else strTxt2 = _content.Substring(y2+1, ii-y2-1);
 					e.TextFollowing = strTxt2;
-					if (bSkipScript == false | _allowScript==y) this._text += " " + strTxt2;
+					if ((bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y)) this._text += " " + strTxt2;
 					if (strTxt2.Replace(" ", "").Replace("  ", "").Replace(Environment.NewLine.ToString(), "") != "")
 					{
 						// create an element with just dangling text and add to the elements list
@@ -405,7 +408,7 @@ namespace QuaviLor.Html.Core
 						e2.ElementType = HtmlElementType.Text;
 						e2.IgnoreNewlines = _ignoreNewlines;
 						e2.Create(strTxt2);
-						if (bSkipScript == false | _allowScript==y)
+						if ((bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y))
 							this._elements.Add(e2);
 					}	// if strTxt2 != ""
 				}	// else

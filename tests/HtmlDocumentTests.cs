@@ -127,6 +127,7 @@ namespace QuaviLor.Html.Core.Tests
 		{
 			Assert.Equal(Color.Khaki, Parse("<body bgcolor=\"khaki\" text=\"black\">").BackgroundColor);
 			Assert.Equal(Color.White, Parse("<body><p>plain</p></body>").BackgroundColor);
+			Assert.Equal(Color.Red.ToArgb(), Parse("<body bgcolor=\"#ff0000\">").BackgroundColor.ToArgb());
 		}	// BackgroundColorIsTheBodyBgcolorOrWhite
 
 		[Fact]
@@ -177,17 +178,21 @@ namespace QuaviLor.Html.Core.Tests
 		}	// TextHoldsTheWordsWithoutTagsOrScriptAndIsReplacedByCreate
 
 		[Fact]
-		public void ScriptCodeIsKeptOnlyWithAllowScript()
+		public void ScriptAndStyleCodeAreKeptOnlyWhenAllowed()
 		{
-			string html = "<p>a</p><script type=\"text/javascript\">steal();</script>";
+			string html = "<p>a</p><script type=\"text/javascript\">steal();</script><style>p { color: red }</style>";
 			HtmlDocument allowed = new HtmlDocument();
 			allowed.AllowScript = true;
+			allowed.AllowStyle = true;
 			allowed.Create(html);
 			HtmlDocument plain = Parse(html);
 
 			Assert.Contains("steal();", allowed.ToString(SecurityLevel.StripNothing));
+			Assert.Contains("color: red", allowed.ToString(SecurityLevel.StripNothing));
 			Assert.DoesNotContain("steal();", plain.ToString(SecurityLevel.StripNothing));
-		}	// ScriptCodeIsKeptOnlyWithAllowScript
+			Assert.DoesNotContain("color: red", plain.ToString(SecurityLevel.StripNothing));
+			Assert.DoesNotContain("color: red", plain.Text);
+		}	// ScriptAndStyleCodeAreKeptOnlyWhenAllowed
 
 		[Fact]
 		public void CommentComesBackAsItCameIn()
@@ -199,12 +204,12 @@ namespace QuaviLor.Html.Core.Tests
 		public void StrippedBlocksGoWholeAndTheElementsAfterThemStay()
 		{
 			HtmlDocument script = Parse("<p>One</p><script src=\"x.js\"></script><p>Two</p>");
-			HtmlDocument emptyObject = Parse("<object data=\"clip.swf\"></object><div>Last</div>");
+			HtmlDocument objectBlock = Parse("<object data=\"clip.swf\"><param name=\"a\"><param name=\"b\"></object><div>Last</div>");
 
 			Assert.Equal("<p>One</p><p>Two</p>", script.ToString(SecurityLevel.StripScriptAndObjects));
 			Assert.Equal("<br><br>One<br><br>Two", script.ToString(SecurityLevel.StripAllHtml));
-			Assert.Equal("<div>Last</div>", emptyObject.ToString(SecurityLevel.StripScriptAndObjects));
-			Assert.Equal("<div>Last</div>", emptyObject.ToString(SecurityLevel.StripScriptStyleAndObjects));
+			Assert.Equal("<div>Last</div>", objectBlock.ToString(SecurityLevel.StripScriptAndObjects));
+			Assert.Equal("<div>Last</div>", objectBlock.ToString(SecurityLevel.StripScriptStyleAndObjects));
 		}	// StrippedBlocksGoWholeAndTheElementsAfterThemStay
 
 		[Fact]
