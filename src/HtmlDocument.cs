@@ -400,7 +400,10 @@ namespace QuaviLor.Html.Core
 					if (ii == -1) strTxt2 = _content.Substring(y2+1);
 					else strTxt2 = _content.Substring(y2+1, ii-y2-1);
 					e.TextFollowing = strTxt2;
-					if ((bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y)) this._text += " " + strTxt2;
+
+					// keep the text unless it's inside a script or style block that is being skipped
+					bool bKeepText = (bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y);
+					if (bKeepText) this._text += " " + strTxt2;
 					if (strTxt2.Replace(" ", "").Replace("  ", "").Replace(Environment.NewLine.ToString(), "") != "")
 					{
 						// create an element with just dangling text and add to the elements list
@@ -408,7 +411,7 @@ namespace QuaviLor.Html.Core
 						e2.ElementType = HtmlElementType.Text;
 						e2.IgnoreNewlines = _ignoreNewlines;
 						e2.Create(strTxt2);
-						if ((bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y))
+						if (bKeepText)
 							this._elements.Add(e2);
 					}	// if strTxt2 != ""
 				}	// else

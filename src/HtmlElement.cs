@@ -323,23 +323,6 @@ namespace QuaviLor.Html.Core
 		{
 			StringBuilder sb = new StringBuilder(content);
 			while (sb.ToString().IndexOf("  ") != -1) sb.Replace("  ", " ");
-			sb.Replace("   ", " ");
-			sb.Replace("    ", " ");
-			sb.Replace("     ", " ");
-			sb.Replace("      ", " ");
-			sb.Replace("       ", " ");
-			sb.Replace("        ", " ");
-			sb.Replace("         ", " ");
-			sb.Replace("          ", " ");
-			sb.Replace("           ", " ");
-			sb.Replace("            ", " ");
-			sb.Replace("             ", " ");
-			sb.Replace("              ", " ");
-			sb.Replace("               ", " ");
-			sb.Replace("                ", " ");
-			sb.Replace("                 ", " ");
-			sb.Replace("                  ", " ");
-			sb.Replace("                   ", " ");
 			return sb.ToString();
 		}	// string KillSpaces(string content)
 	}	// class HtmlElement
