@@ -143,14 +143,12 @@ namespace QuaviLor.Html.Core
 		{
 			get
 			{
-				const bool y = true;							
-
 				ArrayList Items = new ArrayList();
 				HtmlElement[] e = GetElementsByTagName("link");
 				if (e != null && e.Length > 0)
 				{
 					for (int x=0; x<e.Length; x++)
-						if (e[x].ContainsAttribute("rel", "alternate")==y & e[x].ContainsAttribute("type", "application/rss+xml")==y)
+						if (e[x].ContainsAttribute("rel", "alternate") & e[x].ContainsAttribute("type", "application/rss+xml"))
 							Items.Add(e[x]);
 				}
 				
@@ -295,8 +293,6 @@ namespace QuaviLor.Html.Core
 		/// <param name="content">The html content to parse</param>
 		public void Create(string content)
 		{
-			const bool y = true;
-
 			// clear the elements in case the user called this function twice
 			_elements.Clear(); 
 
@@ -339,10 +335,10 @@ namespace QuaviLor.Html.Core
 			while (x!=-1)
 			{
 				// search for the closing > tag
-				int y2 = this._content.IndexOf(">", x);
+				int y = this._content.IndexOf(">", x);
 
 				// malformed html?
-				if (y2 == -1)
+				if (y == -1)
 				{
 					// ok characters were not inside < > symbols at all, or < was not closed.
 					// assume the rest of the document is just text, create an element
@@ -359,7 +355,7 @@ namespace QuaviLor.Html.Core
 				else
 				{
 					// pull out the tag and create it into an element and add to list
-					string strTag = _content.Substring(x, y2-x+1);
+					string strTag = _content.Substring(x, y-x+1);
 					HtmlElement e = new HtmlElement();
 					e.AllowScript = _allowScript;
 					e.IgnoreNewlines = _ignoreNewlines;
@@ -377,12 +373,12 @@ namespace QuaviLor.Html.Core
 				
 					// add it if we're not skipping script
 					// or, if allow inline script is yes
-					if (bSkipScript == false | _allowScript==y)
+					if (bSkipScript == false | _allowScript)
 						this._elements.Add(e);
 
 					// add it if were not skipping style
 					// or, if allow inline style is true
-					if ((bSkipStyle == false | _allowStyle==y) & this._elements[this._elements.Count-1] != e) 
+					if ((bSkipStyle == false | _allowStyle) & this._elements[this._elements.Count-1] != e) 
 						this._elements.Add(e);
 
 					// add the closing script and style
@@ -396,13 +392,13 @@ namespace QuaviLor.Html.Core
 					// our next string is text between tag >line1blah <
 					// pull that from the string and add it into its own element.
 					string strTxt2 = "";
-					int ii = this._content.IndexOf("<", y2+1);
-					if (ii == -1) strTxt2 = _content.Substring(y2+1);
-					else strTxt2 = _content.Substring(y2+1, ii-y2-1);
+					int ii = this._content.IndexOf("<", y+1);
+					if (ii == -1) strTxt2 = _content.Substring(y+1);
+					else strTxt2 = _content.Substring(y+1, ii-y-1);
 					e.TextFollowing = strTxt2;
 
 					// keep the text unless it's inside a script or style block that is being skipped
-					bool bKeepText = (bSkipScript == false | _allowScript==y) & (bSkipStyle == false | _allowStyle==y);
+					bool bKeepText = (bSkipScript == false | _allowScript) & (bSkipStyle == false | _allowStyle);
 					if (bKeepText) this._text += " " + strTxt2;
 					if (strTxt2.Replace(" ", "").Replace("  ", "").Replace(Environment.NewLine.ToString(), "") != "")
 					{
@@ -417,11 +413,11 @@ namespace QuaviLor.Html.Core
 				}	// else
 
 				// if y == -1, this means were at the end of the document.
-				if (y2 == -1) break;
+				if (y == -1) break;
 
 				// search for the next < to start next loop again
-				if (y2 < this._content.Length-2)
-					x = this._content.IndexOf("<", y2);
+				if (y < this._content.Length-2)
+					x = this._content.IndexOf("<", y);
 				else
 					break;
 			}	// while
