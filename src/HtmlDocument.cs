@@ -152,11 +152,11 @@ namespace QuaviLor.Html.Core
 							Items.Add(e[x]);
 				}
 				
-				HtmlRssLink[] Anchors = new HtmlRssLink[Items.Count];
+				HtmlRssLink[] RssLinks = new HtmlRssLink[Items.Count];
 				for (int x=0; x<Items.Count; x++)
-					Anchors[x] = new HtmlRssLink((HtmlElement)Items[x]);
+					RssLinks[x] = new HtmlRssLink((HtmlElement)Items[x]);
 
-				return Anchors;
+				return RssLinks;
 			}	// get
 		}	// public HtmlRssLink[] RssLinks
 
@@ -168,15 +168,10 @@ namespace QuaviLor.Html.Core
 			get
 			{
 				HtmlElement[] e = this.GetElementsByTagName("a");
-				
-				ArrayList HtmlTempAnchors = new ArrayList();
-				int ctr;
-				for (ctr=0; ctr<e.Length; ctr++)
-					HtmlTempAnchors.Add(new HtmlAnchor(e[ctr]));
 
-				HtmlAnchor[] Anchors = new HtmlAnchor[HtmlTempAnchors.Count];
-				for (int i=0; i<HtmlTempAnchors.Count; i++)
-					Anchors[i] = new HtmlAnchor((HtmlElement)HtmlTempAnchors[i]);
+				HtmlAnchor[] Anchors = new HtmlAnchor[e.Length];
+				for (int i=0; i<e.Length; i++)
+					Anchors[i] = new HtmlAnchor(e[i]);
 
 				return Anchors;
 			}	// get
