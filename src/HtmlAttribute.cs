@@ -63,7 +63,7 @@ namespace QuaviLor.Html.Core
 			_content = content;
 			int x = content.IndexOf("=");
 			if (x == -1) x = content.Length;
-			_name = content.Substring(0, x).Replace(" ", "").Replace("  ", "");
+			_name = content.Substring(0, x).Replace(" ", "");
 			if (x < content.Length) _value = content.Substring(x+1).Trim('\'').Replace("\"", "");
 		}	// public void Create(string content)
 

@@ -242,7 +242,7 @@ namespace QuaviLor.Html.Core
 			try
 			{
 				Data = Client.DownloadData(Url);
-				strContent = System.Text.Encoding.UTF8.GetString(Data);
+				strContent = Encoding.UTF8.GetString(Data);
 			}	// try
 			catch (WebException)
 			{
@@ -395,7 +395,7 @@ namespace QuaviLor.Html.Core
 					// keep the text unless it's inside a script or style block that is being skipped
 					bool bKeepText = (bSkipScript == false | _allowScript) & (bSkipStyle == false | _allowStyle);
 					if (bKeepText) this._text += " " + strTxt2;
-					if (strTxt2.Replace(" ", "").Replace("  ", "").Replace(Environment.NewLine.ToString(), "") != "")
+					if (strTxt2.Replace(" ", "").Replace(Environment.NewLine, "") != "")
 					{
 						// create an element with just dangling text and add to the elements list
 						HtmlElement e2 = new HtmlElement();
