@@ -319,11 +319,11 @@ namespace QuaviLor.Html.Core
 			}	// if (x!=0)
 
 			// create an element with just dangling text and add to the elements list
-			HtmlElement VarElement = new HtmlElement();
-			VarElement.IgnoreNewlines = _ignoreNewlines;
-			VarElement.Create(strTxt);
-			VarElement.ElementType = HtmlElementType.Text;
-			this._elements.Add(VarElement);
+			HtmlElement TextElement = new HtmlElement();
+			TextElement.IgnoreNewlines = _ignoreNewlines;
+			TextElement.Create(strTxt);
+			TextElement.ElementType = HtmlElementType.Text;
+			this._elements.Add(TextElement);
 			this._text = strTxt;
 
 			// now we have a bare string containing the tags and the strings in between. remove one at a time
