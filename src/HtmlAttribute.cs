@@ -74,5 +74,5 @@ namespace QuaviLor.Html.Core
 		{
 			return _name + "=\"" + _value.Replace("\"", "&quot;") + "\"";
 		}	// public override string ToString()
-	}	// class htmlattribute
+	}	// class HtmlAttribute
 }

@@ -175,7 +175,7 @@ namespace QuaviLor.Html.Core
 
 				return Anchors;
 			}	// get
-		}	// public HtmlElement[] anchors
+		}	// public HtmlAnchor[] Anchors
 
 		/// <summary>
 		/// Gets the document title.
@@ -189,7 +189,7 @@ namespace QuaviLor.Html.Core
 					return e[0].TextFollowing;
 				return "";
 			}	// get
-		}	// public string GetTitle()
+		}	// public string Title
 
 		/// <summary>
 		/// Gets the color of the HTML document's Background.
@@ -441,7 +441,7 @@ namespace QuaviLor.Html.Core
 			for (int x=0; x<Collection.Count; x++)
 				Returns[x] = (HtmlElement)Collection[x];
 			return Returns;
-		}	// public HtmlElement[] GetElementByTagname(string Name)
+		}	// public HtmlElement[] GetElementsByTagName(string Name)
 
 		/// <summary>
 		/// Reassembles the html document from the elements in the collection.
@@ -492,10 +492,10 @@ namespace QuaviLor.Html.Core
 				// when /div occurs
 				else if (((HtmlElement)this._elements[ii]).Name.ToLower() == "/div")
 					strhtml += "<br>";
-			}	// while ii<_elements.count
+			}	// for (int ii=0; ii<_elements.Count; ii++)
 
 			return strhtml;
-		}	// public string ToString()
+		}	// public override string ToString()
 
 		/// <summary>
 		/// Reassembles the html document from the elements in the collection, using the specified security level.
@@ -553,7 +553,7 @@ namespace QuaviLor.Html.Core
 			}	// for (int ii=0; ii<_elements.Count; ii++)
 
 			return strhtml;
-		}	// public string ToStringStripScriptAndObjects()
+		}	// private string ToStringStripScriptAndObjects()
 
 		/// <summary>
 		/// Generates the string removing style, script, object and applet blocks but doesn't perform the cleaning of &lt; &gt; and replacing content of elements like a hrefs, p, and br
@@ -603,7 +603,7 @@ namespace QuaviLor.Html.Core
 			}	// for (int ii=0; ii<_elements.Count; ii++)
 
 			return strhtml;
-		}	// public string ToStringStripScriptStyleAndObjects()
+		}	// private string ToStringStripScriptStyleAndObjects()
 
 		/// <summary>
 		/// Returns the index of the element that closes the block opened at the specified index, e.g. the "/script" of a "script", or the last index if the block is never closed.
@@ -625,6 +625,6 @@ namespace QuaviLor.Html.Core
 			for (int ii=0; ii<_elements.Count; ii++)
 				strhtml += ((HtmlElement)this._elements[ii]).ToString();
 			return strhtml;
-		}	// public string ToStringStripNothing()
+		}	// private string ToStringStripNothing()
 	}	// class HtmlDocument
 }

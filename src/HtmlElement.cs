@@ -6,7 +6,7 @@ namespace QuaviLor.Html.Core
 {
 	/// <summary>
 	/// Represents an element within an Html (2.0,3.2,4.0,4.01, XHTML 1.0, DHTML) document. An element is a component of the HTML with a tag such as TITLE, or H1 etc.
-	/// In other situatiobs, an element is html tag. Like <![CDATA[<div class="column">]]>... </div>, Or its text following .
+	/// In other situations, an element is html tag. Like <![CDATA[<div class="column">]]>... </div>, Or its text following .
 	/// </summary>
 	public class HtmlElement
 	{
@@ -190,12 +190,12 @@ namespace QuaviLor.Html.Core
 							this._attributes.Add(newAttribute);
 
 						ii = strAttributes.IndexOf('=', Math.Max(ii+1, xb+strAttribute.Length));
-					}	// while ii< -1
-				}	// else just a hrefs
+					}	// while (ii!=-1)
+				}	// else found attributes
 
 				this.EvaluateElement();
 			}	// else if its not text
-		}	// CreateBlock
+		}	// public void Create(string content)
 
 		/// <summary>
 		/// Determines special situations and handles them based on the tags:

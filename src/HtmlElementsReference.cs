@@ -47,5 +47,5 @@ namespace QuaviLor.Html.Core
 					}
 			}	// if (lines!=null)
 		}	// private static void LoadElements()
-	}	// public class HtmlElements
+	}	// public class HtmlElementsReference
 }
