@@ -358,12 +358,12 @@ namespace QuaviLor.Html.Core
 
 					// certain elements will have script tags which can be embedded in the html
 					// we need to include the elements, but remove javascript from block of code
-					if (e.Name.ToLower() == "script" & e.ElementType == HtmlElementType.Open) if (_allowScript == false)
+					if (e.Name.ToLower() == "script" & e.ElementType == HtmlElementType.Open & _allowScript == false)
 						bSkipScript = true;
 
 					// certain elements will have style tags which can be embedded in the html
 					// we need to include the elements, but remove the styles from block of code
-					if (e.Name.ToLower() == "style" & e.ElementType == HtmlElementType.Open) if (_allowStyle == false)
+					if (e.Name.ToLower() == "style" & e.ElementType == HtmlElementType.Open & _allowStyle == false)
 						bSkipStyle = true;
 				
 					// add it if we're not skipping script

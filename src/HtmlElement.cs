@@ -273,9 +273,12 @@ namespace QuaviLor.Html.Core
 			if (_elementType == HtmlElementType.Comment)
 				return _content;
 			// its just text, return it back
-			else if (_elementType == HtmlElementType.Text) if (!_ignoreNewlines)
-				return _content.Replace(Environment.NewLine, "<br>");
-			else return _content.Replace(Environment.NewLine, "").Replace("\n", "");
+			else if (_elementType == HtmlElementType.Text)
+			{
+				if (!_ignoreNewlines)
+					return _content.Replace(Environment.NewLine, "<br>");
+				else return _content.Replace(Environment.NewLine, "").Replace("\n", "");
+			}	// else if text
 
 			// its a tag, rebuild it with its attributes
 			else
